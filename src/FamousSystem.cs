@@ -189,7 +189,7 @@ public class FamousSystem : MonoBehaviour {
 		//UI
 		viewer.text="Spectators: "+int_viewer; 					//Anzeige für Viewer
 		money.text="Money: "+fl_money.ToString("0.00")+"$";		//Geld
-		famous.text="Famous: "+fl_famous+"%"; 					//Anzeige für Famous.
+		famous.text="Famous: "+fl_famous*100+"%"; 					//Anzeige für Famous.
 		kills.text="Kills: "+int_kills;							//Anzahl für Kills Pro Avatar.
 
 	}

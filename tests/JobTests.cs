@@ -47,7 +47,7 @@ public class JobTests
 		(fame.int_viewer, fame.fl_famous, fame.kills_lastMinute) = (300, 0.1f, 2);
 		fame.int_kills = fame.kills_proMinute = 5;
 		Engine.Step(30);
-		Assert.Equal(("Spectators: 363", "Famous: " + 363f / 3500 + "%", "Kills: 5"), (fame.viewer.text, fame.famous.text, fame.kills.text));
+		Assert.Equal(("Spectators: 363", "Famous: 10.3714285%", "Kills: 5"), (fame.viewer.text, fame.famous.text, fame.kills.text));
 		Assert.Equal((5, 0), (fame.kills_lastMinute, fame.kills_proMinute));
 	}
 
