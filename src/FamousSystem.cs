@@ -21,8 +21,8 @@ public class FamousSystem : MonoBehaviour {
 	public float fl_famous;			//Players Famous rank;
 
 	public double lastKill;			
-	double AddMoneyIntervall;
-	double kills_proMinuteRechnen;		
+	double lastMoneyTime;
+	double lastViewerTime;		
 	int mundPropaganda;
 
 	public GameObject BuyMenu;
@@ -34,7 +34,7 @@ public class FamousSystem : MonoBehaviour {
 	public string _ItemTyp;				//	Can be "Ammo" or "Item"
 	public int _ItemNumber;
 
-	int BONUS;
+	int bonusKills;
 
 	//Other
 	public Text pause;
@@ -46,12 +46,12 @@ public class FamousSystem : MonoBehaviour {
 	{
 		// Both timers start at load time, so the first money tick comes after 30 s and the first
 		// spectator update after 60 s.
-		AddMoneyIntervall=kills_proMinuteRechnen=Time.timeSinceLevelLoad;
+		lastMoneyTime=lastViewerTime=Time.timeSinceLevelLoad;
 		int_viewer=Random.Range(10,61);
 		fl_money=0;
 		fl_famous=0;
 		int_kills=mundPropaganda=0;
-		BONUS=100;
+		bonusKills=100;
 		kills_lastMinute=kills_proMinute=0;
 		reduzierung=1.5f;
 
@@ -105,18 +105,18 @@ public class FamousSystem : MonoBehaviour {
 
 
 		//30 Sekunden Geld
-		if(AddMoneyIntervall+30<Time.timeSinceLevelLoad)
+		if(lastMoneyTime+30<Time.timeSinceLevelLoad)
 		{
 			// Example: 100 spectators at famous 0.2 give 0.5*100*0.35 = 17.5 money. At famous 0
 			// they still give 7.5.
 			fl_money+=0.5f*int_viewer*(fl_famous+0.15f);
-			AddMoneyIntervall=Time.timeSinceLevelLoad;
+			lastMoneyTime=Time.timeSinceLevelLoad;
 		}
 
 
 
 		//Alle Minute wird der View errechnet und ausgegeben.
-		if(kills_proMinuteRechnen+60 < Time.timeSinceLevelLoad)
+		if(lastViewerTime+60 < Time.timeSinceLevelLoad)
 		{
 
 
@@ -173,17 +173,17 @@ public class FamousSystem : MonoBehaviour {
 
 			mundPropaganda++;
 			//Setzen wir unser neue Zeit:
-			kills_proMinuteRechnen=Time.timeSinceLevelLoad;
+			lastViewerTime=Time.timeSinceLevelLoad;
 		}
 
 
-		if(BONUS <= int_kills)
+		if(bonusKills <= int_kills)
 		{
 			ItemSpawner.GetComponent<AudioSource>().PlayOneShot(bonusyeah);
 			int_viewer+=Mathf.RoundToInt(int_viewer*2*fl_famous);
 			// Raises the threshold so the bonus does not repeat. Example: 100 at famous 0.2
 			// becomes 240.
-			BONUS=Mathf.RoundToInt(BONUS*2+BONUS*fl_famous*2);
+			bonusKills=Mathf.RoundToInt(bonusKills*2+bonusKills*fl_famous*2);
 		}
 
 		//UI
@@ -228,10 +228,10 @@ public class FamousSystem : MonoBehaviour {
 	{
 		if(Time.timeScale==0.15f)
 		{
-			AudioSource[] pause=FindObjectsOfType<AudioSource>();
-			for(int i=0;i<pause.Length;i++)
+			AudioSource[] audioSources=FindObjectsOfType<AudioSource>();
+			for(int i=0;i<audioSources.Length;i++)
 			{
-				pause[i].mute= true;
+				audioSources[i].mute= true;
 			}
 			this.pause.enabled=true;
 			Time.timeScale=0;
@@ -241,10 +241,10 @@ public class FamousSystem : MonoBehaviour {
 			// Any other speed, including 1, lands here and switches to shop speed.
 			Time.timeScale=0.15f;
 			this.pause.enabled=false;
-			AudioSource[] pause=FindObjectsOfType<AudioSource>();
-			for(int i=0;i<pause.Length;i++)
+			AudioSource[] audioSources=FindObjectsOfType<AudioSource>();
+			for(int i=0;i<audioSources.Length;i++)
 			{
-				pause[i].mute= false;
+				audioSources[i].mute= false;
 			}
 		}
 	}
