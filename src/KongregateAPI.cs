@@ -14,7 +14,7 @@ public class KongregateAPI : MonoBehaviour {
 	public void OnKongregateAPILoaded(string userInfoString) {
 		isKongregate = true;
 		// Expects "id|name|token". A non-numeric id or fewer than three fields throws here.
-		string[] userInfoParams = userInfoString.Split("|"[0]);
+		string[] userInfoParams = userInfoString.Split('|');
 		
 		userId = int.Parse(userInfoParams[0]);
 		username = userInfoParams[1];

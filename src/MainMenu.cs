@@ -35,7 +35,7 @@ public class MainMenu : MonoBehaviour {
 		if(aSyncLaden != null)
 		{
 			// Scales the bar's width with the progress from 0 to 1.
-			progressbarFilled.rectTransform.localScale=new Vector3(1 * aSyncLaden.progress,1,1);
+			progressbarFilled.rectTransform.localScale=new Vector3(aSyncLaden.progress,1,1);
 		}
 
 	}
